@@ -140,7 +140,7 @@ public class BelviriaBranding : BelviriaMonoBehaviour
 			stateElapsed = 0;
 		
 		// Total time per logo is preBrandDelay + fadeInDelay + showDelay + fadeOutDelay +
-		// preBrandDelay; with the defaults 0.1 + 0.2 + 0.5 + 0.2 + 0.1 = 1.1 seconds.
+		// postBrandDelay; with the defaults 0.1 + 0.2 + 0.5 + 0.2 + 0.2 = 1.2 seconds.
 		yield return new WaitForSeconds (preBrandDelay);
 		
 		if(sceneCover == null)
@@ -176,7 +176,7 @@ public class BelviriaBranding : BelviriaMonoBehaviour
 				
 		yield return new WaitForSeconds (fadeOutDelay);
 		
-		yield return new WaitForSeconds (preBrandDelay);
+		yield return new WaitForSeconds (postBrandDelay);
 				
 		
 		

@@ -80,7 +80,10 @@ public class GimbotController : MonoBehaviour {
 			for (int i=0;i<ringGOlength;i++) {
 				allRings[i] = ringGOs[i].GetComponent<Ring>();
 			}
-		} 
+		} else {
+			PoolRings();
+			SpawnRings();
+		}
 
 		InitGameMode();
 
@@ -102,7 +105,8 @@ public class GimbotController : MonoBehaviour {
 		int length = allRings.Length;
 		if(length>0) {
 			for (int i=0;i<length;i++) {
-				allRings[i].ResetParameters();
+				if(allRings[i]!=null)
+					allRings[i].ResetParameters();
 			}
 		} 
 	}
@@ -411,14 +415,16 @@ public class GimbotController : MonoBehaviour {
 	void FreezeRings() {
 		int length = allRings.Length;
 		for (int i=0;i<length;i++) {
-			allRings[i].Freeze();
+			if(allRings[i]!=null)
+				allRings[i].Freeze();
 		}
 	}
 
 	void UnFreezeRings() {
 		int length = allRings.Length;
 		for (int i=0;i<length;i++) {
-			allRings[i].UnFreeze();
+			if(allRings[i]!=null)
+				allRings[i].UnFreeze();
 		}
 	}
 	
