@@ -141,7 +141,7 @@ public static class Program
 			Show (child.gameObject, depth + 1);
 	}
 
-	static GameObject Make (string name, GameObject parent = null)
+	public static GameObject Make (string name, GameObject parent = null)
 	{
 		GameObject o = new GameObject (name);
 		if (parent != null)
@@ -149,7 +149,7 @@ public static class Program
 		return o;
 	}
 
-	static T Make<T> (string name, GameObject parent = null) where T : Component, new()
+	public static T Make<T> (string name, GameObject parent = null) where T : Component, new()
 	{
 		return Make (name, parent).AddComponent<T> ();
 	}

@@ -17,17 +17,9 @@ public class RuleTests
 			Engine.Frame (0.02f);
 	}
 
-	static T Make<T> (string name, GameObject parent = null) where T : Component, new()
-	{
-		GameObject o = new GameObject (name);
-		if (parent != null)
-			o.transform.parent = parent.transform;
-		return o.AddComponent<T> ();
-	}
-
 	static Camera MainCamera ()
 	{
-		Camera camera = Make<Camera> ("Camera");
+		Camera camera = Program.Make<Camera> ("Camera");
 		camera.transform.position = new Vector3 (0, 0, -10);
 		return camera;
 	}
@@ -35,9 +27,9 @@ public class RuleTests
 	[Fact]
 	public void SaLabelWritesEveryChildTextMeshAndReadsTheFirst ()
 	{
-		SA_Label label = Make<SA_Label> ("Label");
+		SA_Label label = Program.Make<SA_Label> ("Label");
 		Assert.Equal ("", label.text);
-		TextMesh first = Make<TextMesh> ("Text", label.gameObject), second = Make<TextMesh> ("Shadow", label.gameObject);
+		TextMesh first = Program.Make<TextMesh> ("Text", label.gameObject), second = Program.Make<TextMesh> ("Shadow", label.gameObject);
 		label.text = "Skor";
 		Assert.Equal ("Skor", second.text);
 		first.text = "A";
@@ -49,9 +41,9 @@ public class RuleTests
 	{
 		SA_StatusBar.text = "dropped";
 		Assert.Equal ("", SA_StatusBar.text);
-		SA_StatusBar bar = Make<SA_StatusBar> ("StatusBar");
-		bar.title = Make<TextMesh> ("Title", bar.gameObject);
-		bar.shadow = Make<TextMesh> ("Shadow", bar.gameObject);
+		SA_StatusBar bar = Program.Make<SA_StatusBar> ("StatusBar");
+		bar.title = Program.Make<TextMesh> ("Title", bar.gameObject);
+		bar.shadow = Program.Make<TextMesh> ("Shadow", bar.gameObject);
 		SA_StatusBar.text = "Halo";
 		Assert.Equal ("Halo", bar.shadow.text);
 		Assert.Equal ("Halo", SA_StatusBar.text);
@@ -60,8 +52,8 @@ public class RuleTests
 	[Fact]
 	public void SaTextureSetsOnlyItsOwnMaterial ()
 	{
-		MeshRenderer other = Make<MeshRenderer> ("Other");
-		SA_Texture picture = Make<MeshRenderer> ("Picture").gameObject.AddComponent<SA_Texture> ();
+		MeshRenderer other = Program.Make<MeshRenderer> ("Other");
+		SA_Texture picture = Program.Make<MeshRenderer> ("Picture").gameObject.AddComponent<SA_Texture> ();
 		picture.GetComponent<Renderer> ().material = other.material;
 		Frames (1);
 		Texture texture = new Texture2D (4, 4);
@@ -85,10 +77,10 @@ public class RuleTests
 	public void XScaleModifayerScalesToAShareOfScreenWidthOrKeepsANarrowerObject ()
 	{
 		MainCamera ();
-		XScaleModifayer wide = Make<XScaleModifayer> ("Wide");
+		XScaleModifayer wide = Program.Make<XScaleModifayer> ("Wide");
 		wide.Calculate ();
 		Assert.Equal (0.6f, wide.transform.localScale.x, 4);
-		XScaleModifayer narrow = Make<XScaleModifayer> ("Narrow");
+		XScaleModifayer narrow = Program.Make<XScaleModifayer> ("Narrow");
 		narrow.XMaxSize = 50;
 		narrow.scaleDownOnly = true;
 		narrow.Calculate ();
@@ -98,7 +90,7 @@ public class RuleTests
 	[Fact]
 	public void TweenKeepsTheWidgetOffThroughTheDelayAndWithoutOneStartsAtOnce ()
 	{
-		BelviriaTweenScaleCurve tween = Make<UIWidget> ("Button").gameObject.AddComponent<BelviriaTweenScaleCurve> ();
+		BelviriaTweenScaleCurve tween = Program.Make<UIWidget> ("Button").gameObject.AddComponent<BelviriaTweenScaleCurve> ();
 		tween.Play (0.2f, Vector3.zero, Vector3.one, 0.2f, false);
 		Frames (5);
 		Assert.False (tween.GetComponent<UIWidget> ().enabled);
@@ -106,7 +98,7 @@ public class RuleTests
 		Frames (20);
 		Assert.True (tween.GetComponent<UIWidget> ().enabled);
 		Assert.Equal (1, tween.transform.localScale.x);
-		BelviriaTweenScaleCurve bare = Make<BelviriaTweenScaleCurve> ("Bare");
+		BelviriaTweenScaleCurve bare = Program.Make<BelviriaTweenScaleCurve> ("Bare");
 		bare.Play (0.2f, Vector3.zero, Vector3.one, 5, false);
 		Frames (12);
 		Assert.Equal (1, bare.transform.localScale.x);
@@ -115,8 +107,8 @@ public class RuleTests
 	[Fact]
 	public void SceneCoverFadesToItsEndRunsTheCallbackOnceAndDropsARequestMidFade ()
 	{
-		BelviriaSceneCover cover = Make<BelviriaSceneCover> ("SceneCover");
-		cover.texture = Make<SpriteRenderer> ("Cover");
+		BelviriaSceneCover cover = Program.Make<BelviriaSceneCover> ("SceneCover");
+		cover.texture = Program.Make<SpriteRenderer> ("Cover");
 		Frames (1);
 		SpriteRenderer sprite = cover.gameObject.GetComponentInChildren<SpriteRenderer> ();
 		int calls = 0;
@@ -138,8 +130,8 @@ public class RuleTests
 		GameObject root = new GameObject ("Root");
 		Object.DontDestroyOnLoad (root);
 		SceneManager manager = root.AddComponent<SceneManager> ();
-		BelviriaSceneCover cover = Make<BelviriaSceneCover> ("SceneCover", root);
-		cover.texture = Make<SpriteRenderer> ("Cover", root);
+		BelviriaSceneCover cover = Program.Make<BelviriaSceneCover> ("SceneCover", root);
+		cover.texture = Program.Make<SpriteRenderer> ("Cover", root);
 		Frames (1);
 		cover.FadeOut (0.2f);
 		manager.LoadScene ("Next");
