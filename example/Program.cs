@@ -162,6 +162,11 @@ public static class Program
 		GameObject o = Make (name, parent);
 		o.AddComponent<UIWidget> ();
 		o.AddComponent<UIButton> ().onClick.Add (new EventDelegate (target, method));
+		return Tween (o);
+	}
+
+	static BelviriaTweenScaleCurve Tween (GameObject o)
+	{
 		BelviriaTweenScaleCurve tween = o.AddComponent<BelviriaTweenScaleCurve> ();
 		tween.curve = new AnimationCurve (new Keyframe (0, 0), new Keyframe (1, 1));
 		return tween;
@@ -265,8 +270,7 @@ public static class Program
 		game.freeWaktuLabel.text = "00:00";
 
 		game.gameMenuContainer = Make ("GameMenu");
-		game.gameMenuTweenScale = game.gameMenuContainer.AddComponent<BelviriaTweenScaleCurve> ();
-		game.gameMenuTweenScale.curve = new AnimationCurve (new Keyframe (0, 0), new Keyframe (1, 1));
+		game.gameMenuTweenScale = Tween (game.gameMenuContainer);
 		game.gameMenuTitleLabel = Make<UILabel> ("Title", game.gameMenuContainer);
 		Button ("Replay", game.gameMenuContainer, game, "OnReplyButtonPressed");
 		Button ("Share", game.gameMenuContainer, game, "OnShareButtonPressed");
