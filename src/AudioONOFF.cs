@@ -10,6 +10,7 @@ public class AudioONOFF : BelviriaMonoBehaviour {
 	protected override void Start () {
 		base.Start();
 		playSound = GameData.playSound;
+		button.normalSprite = playSound ? audioOnName : audioOffName;
 	}
 	
 	// Update is called once per frame

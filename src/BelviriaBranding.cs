@@ -128,7 +128,7 @@ public class BelviriaBranding : BelviriaMonoBehaviour
 		
 		if(curBrandTexture != null)
 		{
-			Object.Destroy (curBrandTexture);
+			Object.Destroy (curBrandTexture.gameObject);
 		}
 		
 		StartSequence();
@@ -196,7 +196,7 @@ public class BelviriaBranding : BelviriaMonoBehaviour
 		{
 			if(curBrandTexture != null)
 			{
-				Object.Destroy (curBrandTexture);
+				Object.Destroy (curBrandTexture.gameObject);
 			}
 			
 			if(sceneCover != null)

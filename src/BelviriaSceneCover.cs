@@ -68,8 +68,8 @@ public class BelviriaSceneCover : BelviriaMonoBehaviour
 		stateElapsed = 0;
 		fadeDelay = delay;
 		
-		// Stored callback replaces any earlier one; it runs once when the fade completes, then is
-		// cleared.
+		// Stored callback replaces any earlier one; when the fade completes it is cleared, then runs
+		// once, so it may start another fade with its own callback.
 		this.callback = callback;
 		
 		if(coverTexture != null)
@@ -145,11 +145,12 @@ public class BelviriaSceneCover : BelviriaMonoBehaviour
 	{
 		IsFading = false;
 		
-		if(callback != null)
-		{
-			callback();
-		}
-		
+		System.Action finished = callback;
 		callback = null;
+		
+		if(finished != null)
+		{
+			finished();
+		}
 	}
 }

@@ -80,6 +80,7 @@ public class GimbotController : MonoBehaviour {
 			for (int i=0;i<ringGOlength;i++) {
 				allRings[i] = ringGOs[i].GetComponent<Ring>();
 			}
+			IsSpawningRings = false;
 		} else {
 			PoolRings();
 			SpawnRings();

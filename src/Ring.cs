@@ -122,7 +122,7 @@ public class Ring : MonoBehaviour {
 				impactDir.x = Random.Range (0f, this.windSource.xMaxPower);
 				impactDir.y = windPower;
 
-				rigidbody.AddForceAtPosition (impactDir, windSource.transform.position);
+				rigidbody.AddForceAtPosition (impactDir, impactPosition);
 			}
 		}
 	}

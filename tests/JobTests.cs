@@ -103,6 +103,11 @@ public class JobTests
 		Transform rings = Find ("Rings").transform;
 		Assert.Equal (new[] { "Ring1", "Ring2", "Ring3", "Ring4" }, rings.Cast<Transform> ().Select (r => r.name));
 		Assert.All (rings.Cast<Transform> (), r => Assert.Equal (-3, r.position.y));
+		UnityEngine.Object.DontDestroyOnLoad (UnityEngine.Object.Instantiate (GameResources.core.ringGO));
+		Application.LoadLevel ("GamePlay");
+		for (int i = 0; i < 30; i++)
+			Engine.Frame (0.02f);
+		Assert.Empty (Find ("Rings").transform.Cast<Transform> ());
 	}
 
 	[Fact]
@@ -182,11 +187,12 @@ public class JobTests
 	[Fact]
 	public void AudioTurnsSoundOffAndOn ()
 	{
-		string output = Play ("wait 0.3\ntap Audio\nshow\ntap Play\ntap Audio\nshow\ntap Back\n");
+		string output = Play ("wait 0.3\ntap Audio\nshow\ntap Credits\nwait 0.5\ntap Back\nwait 0.5\nshow\ntap Play\ntap Audio\nshow\ntap Back\n");
 		string[] shows = Shows (output);
 		Assert.Contains ("Audio [button audio_off]", shows[0]);
+		Assert.Contains ("Audio [button audio_off]", shows[1]);
 		Assert.Contains ("sound buttonSfxClick at volume 0", output);
-		Assert.Contains ("Audio [button audio_on]", shows[1]);
+		Assert.Contains ("Audio [button audio_on]", shows[2]);
 		Assert.Contains ("sound buttonSfxBack at volume 1", output);
 		Assert.True (GameData.playSound);
 	}

@@ -121,6 +121,9 @@ public class RuleTests
 		Frames (10);
 		Assert.Equal (2, calls);
 		Assert.Equal (0, sprite.color.a);
+		cover.FadeIn (0.1f, () => cover.FadeOut (0.1f, () => calls++));
+		Frames (20);
+		Assert.Equal (3, calls);
 	}
 
 	[Fact]
