@@ -105,8 +105,7 @@ public class JobTests
 		Assert.All (rings.Cast<Transform> (), r => Assert.Equal (-3, r.position.y));
 		UnityEngine.Object.DontDestroyOnLoad (UnityEngine.Object.Instantiate (GameResources.core.ringGO));
 		Application.LoadLevel ("GamePlay");
-		for (int i = 0; i < 30; i++)
-			Engine.Frame (0.02f);
+		RuleTests.Frames (30);
 		Assert.Empty (Find ("Rings").transform.Cast<Transform> ());
 	}
 

@@ -11,7 +11,7 @@ public class RuleTests
 		Engine.Reset ();
 	}
 
-	static void Frames (int count)
+	internal static void Frames (int count)
 	{
 		for (int i = 0; i < count; i++)
 			Engine.Frame (0.02f);
