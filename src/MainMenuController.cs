@@ -91,8 +91,7 @@ public class MainMenuController : BelviriaMonoBehaviour
 			return;
 		
 		GameData.buttonEnabled = false;
-		// gameMode 0 is time-limited play and 1 is free play.
-		GameData.gameMode = 0;
+		GameData.gameMode = GameData.GAMEMODE_TIMELIMIT;
 		SceneManager.core.LoadScene ("GamePlay");
 		
 		BelviriaAnalytics.core.Log ("Play_TimeLimitMode", "-");
@@ -106,7 +105,7 @@ public class MainMenuController : BelviriaMonoBehaviour
 			return;
 		
 		GameData.buttonEnabled = false;
-		GameData.gameMode = 1;
+		GameData.gameMode = GameData.GAMEMODE_FREE;
 		SceneManager.core.LoadScene ("GamePlay");
 		
 		BelviriaAnalytics.core.Log ("Play_FreeMode", "-");
