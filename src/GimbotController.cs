@@ -39,7 +39,7 @@ public class GimbotController : MonoBehaviour {
 	public bool gameEnded;
 
 	
-	private PathologicalGames.SpawnPool gp;
+	private SpawnPool gamePool;
 
 	int gameMode;
 
@@ -60,14 +60,14 @@ public class GimbotController : MonoBehaviour {
 	}
 	
 	void PoolRings() {
-		PathologicalGames.PrefabPool pubPool = new PathologicalGames.PrefabPool(GameResources.core.ringGO.transform);
-		pubPool.preloadAmount = totalRings;
-		gp.CreatePrefabPool(pubPool);
+		PrefabPool ringPool = new PrefabPool(GameResources.core.ringGO.transform);
+		ringPool.preloadAmount = totalRings;
+		gamePool.CreatePrefabPool(ringPool);
 	}
 	
 	// Use this for initialization
 	void Start () {
-		this.gp = PathologicalGames.PoolManager.Pools["Game"];
+		gamePool = PoolManager.Pools["Game"];
 
 		gameEnded = false;
 
@@ -346,7 +346,7 @@ public class GimbotController : MonoBehaviour {
 	/// the current spawn index.
 	/// </summary>
 	Ring SpawnRing() {
-		GameObject g = this.gp.Spawn(GameResources.core.ringGO.transform,ringSource.position,Quaternion.identity).gameObject;
+		GameObject g = gamePool.Spawn(GameResources.core.ringGO.transform,ringSource.position,Quaternion.identity).gameObject;
 		Ring ring = g.GetComponent<Ring>();
 		ring.transform.parent = ringContainer;
 		allRings[curSpawnedRingIndex] = ring;
