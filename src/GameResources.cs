@@ -54,9 +54,8 @@ public class GameResources : BelviriaMonoBehaviour {
 	}
 	
 	public void MainMenuBGM() {
-		AudioClip clip = gameBGM;	
-		if(audio.clip != clip) {
-			audio.clip = clip;
+		if(audio.clip != gameBGM) {
+			audio.clip = gameBGM;
 			audio.Play();
 		}
 	}

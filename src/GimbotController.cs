@@ -334,10 +334,8 @@ public class GimbotController : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate() {
 		Vector3 grav = Physics.gravity;
-		float gx = accelerationX * Mathf.Abs(gravity);
-		float gy = accelerationY * Mathf.Abs(gravity);
-		grav.x = gx ;
-		grav.y = gy;
+		grav.x = accelerationX * Mathf.Abs(gravity);
+		grav.y = accelerationY * Mathf.Abs(gravity);
 		Physics.gravity = grav;
 	}
 
